@@ -46,8 +46,7 @@ namespace SEERSync
         String m_strVersion = "";
         String m_strHashValue = "";
         /// <summary>
-        /// Never set anywhere in this class, so Succeded stays false; PostExport's return value is
-        /// the status to check.
+        /// Set by PostExport: true when the service accepted the entry.
         /// </summary>
         Boolean m_blnSucceded = false;
         String m_strErrorDesc = "";
@@ -165,9 +164,9 @@ namespace SEERSync
                     }
                     else
                     {
-                        // Convert.ToInt16 limits the port to 32767; larger or non-numeric values
-                        // throw and the export fails.
-                        Port = Convert.ToInt16(oOptions.WebProxyPort);
+                        // Ports go to 65535; larger or non-numeric values throw and the export
+                        // fails.
+                        Port = Convert.ToUInt16(oOptions.WebProxyPort);
                     }
 
                     wpWebProxy = new WebProxy(Host, Port);
@@ -258,6 +257,7 @@ namespace SEERSync
                 if (ncNetworkCrendentials != null) ncNetworkCrendentials = null;
             }
 
+            m_blnSucceded = (eReturn == ExportStatus.Success);
             return eReturn;
         }
 
