@@ -66,7 +66,7 @@ namespace SEERSync.Tests
         }
 
         [Fact]
-        public void StoredProxyOnAPortAbove32767IsUsed()
+        public async Task StoredProxyOnAPortAbove32767IsUsed()
         {
             Db.Scalar("SEERSync.sdf", "INSERT INTO Options (Options, WebProxyHost, WebProxyPort) VALUES ('Options', '127.0.0.1', '40000')");
             // A request to a loopback address never goes through a proxy, so for this test the
@@ -94,8 +94,8 @@ namespace SEERSync.Tests
                     }
                 });
                 Assert.Equal(DataExport.ExportStatus.Fail, Export("E4", "ann@example.com").PostExport());
-                Assert.True(request.Wait(5000));
-                Assert.Equal("POST http://seersync.test/SEERSync.asmx HTTP/1.1", request.Result);
+                Assert.Same(request, await Task.WhenAny(request, Task.Delay(5000)));
+                Assert.Equal("POST http://seersync.test/SEERSync.asmx HTTP/1.1", await request);
             }
             finally
             {

@@ -64,6 +64,17 @@ namespace System.Data.OleDb
             m_Adapter = new SqliteDataAdapter(OleDbConnection.Translate(selectCommandText), selectConnection.Connection);
         }
 
-        public int Fill(DataSet dataSet) { return m_Adapter.Fill(dataSet); }
+        /// <summary>
+        /// SQLite names a column that a nested join holds twice "Name:1"; the table gets the plain
+        /// names the query selects.
+        /// </summary>
+        public int Fill(DataSet dataSet)
+        {
+            int rows = m_Adapter.Fill(dataSet);
+            foreach (DataTable table in dataSet.Tables)
+                foreach (DataColumn column in table.Columns)
+                    column.ColumnName = Regex.Replace(column.ColumnName, @":\d+$", "");
+            return rows;
+        }
     }
 }
