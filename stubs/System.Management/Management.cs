@@ -17,7 +17,7 @@ namespace System.Management
 
     public class PropertyData
     {
-        public object Value { get; set; }
+        public object Value { get; internal set; }
     }
 
     public class PropertyDataCollection : Dictionary<string, PropertyData>
@@ -32,7 +32,7 @@ namespace System.Management
         private readonly string m_Path;
         private readonly PropertyDataCollection m_Properties = new PropertyDataCollection();
 
-        public ManagementObject() { }
+        internal ManagementObject() { }
 
         /// <summary>Only the logical disk path, win32_logicaldisk.deviceid="X:", is known.</summary>
         public ManagementObject(string path) { m_Path = path; }
@@ -42,7 +42,7 @@ namespace System.Management
         public object this[string name]
         {
             get { return m_Properties[name].Value; }
-            set { m_Properties[name] = new PropertyData { Value = value }; }
+            internal set { m_Properties[name] = new PropertyData { Value = value }; }
         }
 
         /// <summary>Drive C: is the root file system; any other drive is not found, as in WMI.</summary>
