@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using SEERSync.Data;
 using Xunit;
 
@@ -38,6 +40,23 @@ namespace SEERSync.Tests
             Assert.Equal(Zeta, Assert.Single(left.Rows.Cast<DataRow>())["Entry_ID"]);
 
             Assert.Equal(0, provider.UpdateEntriesSync("00000000-0000-0000-0000-000000000000"));
+        }
+
+        [Fact]
+        public void EntryIsMarkedSyncedOnADayFirstMachine()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                Assert.Equal(1, new EntriesOLEDBDataProvider().UpdateEntriesSync(Acme));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            DateTime synced = (DateTime)Db.Scalar("SEER.mdb", "SELECT Sync_Date_Time FROM Meter_Entries WHERE Entry_ID = @p0", Acme);
+            Assert.InRange(synced, DateTime.Now.AddMinutes(-1), DateTime.Now);
         }
 
         [Fact]

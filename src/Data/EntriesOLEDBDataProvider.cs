@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Configuration;
+using System.Globalization;
 using System.Data.OleDb;
 
 namespace SEERSync.Data
@@ -106,7 +107,8 @@ namespace SEERSync.Data
 				string sqlUpdate;
 				
 				//build the update statement
-				sqlUpdate = "Update Meter_Entries set Synced = True, Sync_Date_Time = #" + DateTime.Now + "#" 
+				// Access reads a date literal month first, whatever the regional settings.
+				sqlUpdate = "Update Meter_Entries set Synced = True, Sync_Date_Time = #" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture) + "# " 
 								+ "Where Meter_Entries.Entry_ID = '{" + (entryid ?? string.Empty).Replace("'", "''") + "}'";
 
 				//create a new sql command

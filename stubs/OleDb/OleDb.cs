@@ -27,12 +27,15 @@ namespace System.Data.OleDb
 
         public void Close() { Connection.Close(); }
 
-        /// <summary>Access's #date# and '{guid}' literals as SQLite reads them; other text stays.</summary>
+        /// <summary>
+        /// Access's #date# and '{guid}' literals as SQLite reads them; other text stays. Access reads
+        /// a date literal month first, whatever the machine's regional settings.
+        /// </summary>
         internal static string Translate(string sql)
         {
             return Regex.Replace(sql, @"'\{([^'{}]*)\}'|'(?:[^']|'')*'|#([^#']*)#", m =>
                 m.Groups[1].Success ? "'" + m.Groups[1].Value + "'"
-                : m.Groups[2].Success ? "'" + DateTime.Parse(m.Groups[2].Value, CultureInfo.CurrentCulture).ToString("yyyy-MM-dd HH:mm:ss") + "'"
+                : m.Groups[2].Success ? "'" + DateTime.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture).ToString("yyyy-MM-dd HH:mm:ss") + "'"
                 : m.Value);
         }
     }
