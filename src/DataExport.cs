@@ -179,14 +179,16 @@ namespace SEERSync
                     f.Proxy = WebRequest.DefaultWebProxy;
                 }
 
-                // if we have user/network credentials then let's add them to the web service
+                // if we have user/network credentials then let's add them to the proxy built above,
+                // or else to the web service
                 if( !String.IsNullOrEmpty(oOptions.NWCUserName) && !oOptions.UseDefaultNetworkCrendentials)
                 {
                     ncNetworkCrendentials = new NetworkCredential(oOptions.NWCUserName, 
                                                                   oOptions.NWCPassword,
                                                                   oOptions.NWCDomain);
 
-                    wpWebProxy.Credentials = ncNetworkCrendentials;
+                    if (wpWebProxy != null) wpWebProxy.Credentials = ncNetworkCrendentials;
+                    else f.Credentials = ncNetworkCrendentials;
                 }
 
                 // If we specified to use the user's default network credentials

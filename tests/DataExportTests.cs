@@ -57,6 +57,16 @@ namespace SEERSync.Tests
         }
 
         [Fact]
+        public void NetworkUserNameWithoutAProxyHostIsASuccess()
+        {
+            Db.Scalar("SEERSync.sdf", "INSERT INTO Options (Options, NWCUserName, NWCDomain) VALUES ('Options', 'ann', 'OFFICE')");
+            m_Service = SEERSyncService.Service.Start("http://127.0.0.1:8085/", "records.txt");
+            DataExport export = Export("E5", "ann@example.com");
+            Assert.Equal(DataExport.ExportStatus.Success, export.PostExport());
+            Assert.Equal("", export.ErrorDescription);
+        }
+
+        [Fact]
         public void ServiceNotRunningFailsWithTheErrorMessage()
         {
             DataExport export = Export("E3", "ann@example.com");
