@@ -60,7 +60,10 @@ namespace SEERSync
                 {
                     cpuInfo = mo.Properties["ProcessorId"].Value.ToString();
                 }
+                mo.Dispose();
             }
+            moc.Dispose();
+            mc.Dispose();
             return cpuInfo;
         }
     }

@@ -25,7 +25,10 @@ namespace System.Management
         public PropertyDataCollection() : base(StringComparer.OrdinalIgnoreCase) { }
     }
 
-    public class ManagementObjectCollection : List<ManagementObject> { }
+    public class ManagementObjectCollection : List<ManagementObject>, IDisposable
+    {
+        public void Dispose() { }
+    }
 
     public class ManagementObject : IDisposable
     {
@@ -65,7 +68,7 @@ namespace System.Management
         public void Dispose() { }
     }
 
-    public class ManagementClass
+    public class ManagementClass : IDisposable
     {
         private readonly string m_ClassName;
 
@@ -101,5 +104,7 @@ namespace System.Management
                 throw new ManagementException("Invalid class");
             return instances;
         }
+
+        public void Dispose() { }
     }
 }
