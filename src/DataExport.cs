@@ -225,7 +225,7 @@ namespace SEERSync
                                                 m_strReplacementTestRepairCost,
                                                 m_strImportedMeterSize,
                                                 m_strImportedMeterType,
-                                                "2.1.4.56");
+                                                m_strVersion);
 
                 strXMLReturn = GetElement(strReturn, "rtnStatus");
                 strMessageReturn = GetElement(strReturn, "rtnMessage");
