@@ -16,7 +16,7 @@ namespace SEERSync.Data
         /// </summary>
         public static User GetUser()
         {
-            User favReturn = new User();
+            User userReturn = new User();
 
             try
             {
@@ -38,7 +38,7 @@ namespace SEERSync.Data
                             // Only the first matching row is read.
                             if (dr.Read())
                             {
-                                favReturn = PopulateUserFromSQLCEDataReader(dr);
+                                userReturn = PopulateUserFromSQLCEDataReader(dr);
                             }
                         }
                     }
@@ -52,7 +52,7 @@ namespace SEERSync.Data
             }
             finally
             {}
-            return favReturn;
+            return userReturn;
         }
 
         /// <summary>
