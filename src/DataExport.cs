@@ -137,7 +137,7 @@ namespace SEERSync
             String strXMLReturn = "";
             String strMessageReturn = "";
             ExportStatus eReturn = ExportStatus.Fail;
-            com.garlarel.www.SEERSync f = null;
+            com.garlarel.www.SEERSync wsSEERSync = null;
             Options oOptions = null;
             WebProxy wpWebProxy = null;
             NetworkCredential ncNetworkCrendentials = null;
@@ -147,7 +147,7 @@ namespace SEERSync
                 // Cleared first so a message from an earlier call does not survive a later
                 // success.
                 m_strErrorDesc = "";
-                f = new com.garlarel.www.SEERSync();
+                wsSEERSync = new com.garlarel.www.SEERSync();
 
                 // Check to see if any proxy or network credentials have been entered
                 oOptions = Data.OptionsSQLCEDataProvider.GetOptions();
@@ -170,13 +170,13 @@ namespace SEERSync
                     }
 
                     wpWebProxy = new WebProxy(Host, Port);
-                    f.Proxy = wpWebProxy;
+                    wsSEERSync.Proxy = wpWebProxy;
                 }
 
                 // If we specified to use the user's default proxy settings
                 if (oOptions.UseDefaultProxySettings)
                 {
-                    f.Proxy = WebRequest.DefaultWebProxy;
+                    wsSEERSync.Proxy = WebRequest.DefaultWebProxy;
                 }
 
                 // if we have user/network credentials then let's add them to the proxy built above,
@@ -188,44 +188,44 @@ namespace SEERSync
                                                                   oOptions.NWCDomain);
 
                     if (wpWebProxy != null) wpWebProxy.Credentials = ncNetworkCrendentials;
-                    else f.Credentials = ncNetworkCrendentials;
+                    else wsSEERSync.Credentials = ncNetworkCrendentials;
                 }
 
                 // If we specified to use the user's default network credentials
                 if (oOptions.UseDefaultNetworkCrendentials)
                 {
-                    f.Credentials = CredentialCache.DefaultCredentials;
+                    wsSEERSync.Credentials = CredentialCache.DefaultCredentials;
                 }
 
                 // The argument order must match the service's ProcessRecord signature; the hash
                 // value goes third, after entry ID and email, not in field order.
-                strReturn = f.ProcessRecord( m_strEntryID, 
-                                                m_strEmail,
-                                                m_strHashValue,
-                                                m_strCustomerName,
-                                                m_strAddress1,
-                                                m_strAddress2,
-                                                m_strCustomerID,
-                                                m_strCountry,
-                                                m_strComments,
-                                                m_strMeterSerialNo,
-                                                m_strMeterAge,
-                                                m_strMeterRevenue,
-                                                m_strMeterTypeID,
-                                                m_strMeterManufacturerID,
-                                                m_strMeterSizeID,
-                                                m_strMeterMaintenanceHistory,
-                                                m_strMeterVolumeUsage,
-                                                m_strMeterPredictedAccuracy,
-                                                m_strMeterPotentialGain,
-                                                m_strMeterNetGain,
-                                                m_strReplacementMeterCost,
-                                                m_strReplacementStrainerCost,
-                                                m_strReplacementInstallationCost,
-                                                m_strReplacementTestRepairCost,
-                                                m_strImportedMeterSize,
-                                                m_strImportedMeterType,
-                                                m_strVersion);
+                strReturn = wsSEERSync.ProcessRecord( m_strEntryID, 
+                                                         m_strEmail,
+                                                         m_strHashValue,
+                                                         m_strCustomerName,
+                                                         m_strAddress1,
+                                                         m_strAddress2,
+                                                         m_strCustomerID,
+                                                         m_strCountry,
+                                                         m_strComments,
+                                                         m_strMeterSerialNo,
+                                                         m_strMeterAge,
+                                                         m_strMeterRevenue,
+                                                         m_strMeterTypeID,
+                                                         m_strMeterManufacturerID,
+                                                         m_strMeterSizeID,
+                                                         m_strMeterMaintenanceHistory,
+                                                         m_strMeterVolumeUsage,
+                                                         m_strMeterPredictedAccuracy,
+                                                         m_strMeterPotentialGain,
+                                                         m_strMeterNetGain,
+                                                         m_strReplacementMeterCost,
+                                                         m_strReplacementStrainerCost,
+                                                         m_strReplacementInstallationCost,
+                                                         m_strReplacementTestRepairCost,
+                                                         m_strImportedMeterSize,
+                                                         m_strImportedMeterType,
+                                                         m_strVersion);
 
                 strXMLReturn = GetElement(strReturn, "rtnStatus");
                 strMessageReturn = GetElement(strReturn, "rtnMessage");
@@ -253,7 +253,7 @@ namespace SEERSync
             }
             finally
             {
-                if (f != null) f = null;
+                if (wsSEERSync != null) wsSEERSync = null;
                 if (oOptions != null) oOptions = null;
                 if (wpWebProxy != null) wpWebProxy = null;
                 if (ncNetworkCrendentials != null) ncNetworkCrendentials = null;
