@@ -49,7 +49,6 @@ namespace SEERSync
         public string GetCPUId()
         {
             string cpuInfo = string.Empty;
-            string temp = string.Empty;
             ManagementClass mc = new ManagementClass("Win32_Processor");
             ManagementObjectCollection moc = mc.GetInstances();
             foreach (ManagementObject mo in moc)

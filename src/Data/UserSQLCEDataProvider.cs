@@ -69,8 +69,6 @@ namespace SEERSync.Data
                 {
                     using (SqlCeCommand cmd = conn.CreateCommand())
                     {
-                        // Created but never used; the row ID comes from user.ID.
-                        Guid gdUserID = Guid.NewGuid();
                         String strSQL;
 
                         strSQL = "Insert into CheckDate (ID, FIELD, FirstName, LastName, EMail, Title, CompanyName, TypeOfCompany, CompanyTypeOther, WEBSite, Address1, Address2, City, St, Zip, Country, Phone, Fax, Mobile) values (@ID, @FIELD, @FirstName, @LastName, @EMail, @Title, @CompanyName, @TypeOfCompany, @CompanyTypeOther, @WEBSite, @Address1, @Address2, @City, @St, @Zip, @Country, @Phone, @Fax, @Mobile)";
