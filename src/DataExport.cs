@@ -101,8 +101,8 @@ namespace SEERSync
         /// <summary>
         /// Returns the text between the first &lt;strElement&gt; and first &lt;/strElement&gt;, or
         /// "" if either tag is absent. For "&lt;rtnStatus&gt;ACK&lt;/rtnStatus&gt;" with element
-        /// "rtnStatus" the start is 0+9+2=11 and length is 22-1-(0+9+1)=11-... i.e. close index
-        /// minus open index minus element length minus 2, giving "ACK". Tags with attributes or
+        /// "rtnStatus" the start is 0+9+2=11 and the length 14-1-(0+9+1)=3, the close index minus
+        /// the open index minus the element length minus 2, giving "ACK". Tags with attributes or
         /// namespaces are not matched.
         /// </summary>
         private string GetElement(string strValue, string strElement)
